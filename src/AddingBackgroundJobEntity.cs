@@ -1,0 +1,17 @@
+#nullable disable
+
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.EntityFrameworkCore.Migrations;
+using cyrelor.Infrastructure.Data.Context;
+
+#pragma warning disable CA1814 // Prefer jagged arrays over multidimensional
+
+namespace cyrelor.PublicApi.Migrations
+{
+    /// <inheritdoc />
+    [DbContext(typeof(DatabaseContext))]
+    [Migration("20250724093037_AddingBackgroundJobEntity")]
+    public partial class AddingBackgroundJobEntity : Migration
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using Microsoft.EntityFrameworkCore.Migrations;
+
+#nullable disable
+
+namespace cyrelor.PublicApi.Migrations;
+
+/// <inheritdoc />
+public partial class AddingChargeIdInMERServiceLines : Migration
+{
+}

@@ -1,0 +1,12 @@
+using Microsoft.EntityFrameworkCore.Migrations;
+
+#nullable disable
+
+namespace cyrelor.PublicApi.Migrations
+{
+    /// <inheritdoc />
+    public partial class UpdatedClaimAssignment : Migration
+    {
+
+    }
+}

@@ -1,0 +1,9 @@
+#nullable disable
+
+namespace cyrelor.PublicApi.Migrations
+{
+    /// <inheritdoc />
+    public partial class updatedClaimFollowUpAssignment : Microsoft.EntityFrameworkCore.Migrations.Migration
+    {
+    }
+}
