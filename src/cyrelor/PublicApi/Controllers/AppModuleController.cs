@@ -2,7 +2,6 @@ using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using cyrelor.Application.Interfaces;
 using cyrelor.Application.Requests.Admin.AppModule;
-using cyrelor.Application.Requests.Admin.WorkloadManagement;
 using cyrelor.PublicApi.Extensions;
 using cyrelor.PublicApi.Models;
 

@@ -1,5 +1,3 @@
-using AutoMapper;
-using FluentValidation;
 using System;
 using System.Net;
 using System.Security.Claims;

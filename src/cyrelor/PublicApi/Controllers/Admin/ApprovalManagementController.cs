@@ -1,4 +1,3 @@
-using AutoMapper;
 using System.Net;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
@@ -12,7 +11,6 @@ using cyrelor.Application.Features.AccountManagement.Requests.Command;
 using cyrelor.Shared.Result;
 using cyrelor.Shared.Extensions;
 
-using cyrelor.Application.Requests.Role;
 using cyrelor.Application.Interfaces;
 using cyrelor.Application.Responses.Role;
 using cyrelor.Application.Interfaces.Admin;

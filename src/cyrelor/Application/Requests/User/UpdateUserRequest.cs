@@ -1,0 +1,7 @@
+namespace cyrelor.Application.Requests.User
+{
+    public class UpdateUserRequest : CreateUserRequest
+    {
+        public Guid Id { get; set; }
+    }
+}

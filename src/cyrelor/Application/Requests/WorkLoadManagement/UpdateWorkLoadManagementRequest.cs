@@ -1,0 +1,7 @@
+namespace cyrelor.Application.Requests.WorkLoadManagement
+{
+    public class UpdateWorkLoadManagementRequest : CreateWorkLoadManagementRequest
+    {
+        public Guid Id { get; set; }
+    }
+}
