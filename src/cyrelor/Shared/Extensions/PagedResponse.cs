@@ -20,7 +20,7 @@ namespace cyrelor.Shared.Extensions
         /// Counts the query, then reads the requested page of it. The query must already be ordered.
         /// </summary>
         public static async Task<PagedResponse<T>> ToPagedResponseAsync<T, TOptions>(this IQueryable<T> query, SearchPageRequest<TOptions> request)
-            where TOptions : class, new()
+            where TOptions : class
         {
             return new PagedResponse<T>
             {

@@ -6,7 +6,7 @@ namespace cyrelor.Shared.Extensions
     /// A page of a list job, read from the query string: which page, how many items, and the
     /// job's own search options (e.g. ?pageNumber=2&amp;pageSize=10&amp;searchOptions.searchText=ann).
     /// </summary>
-    public class SearchPageRequest<T> where T : class, new()
+    public class SearchPageRequest<T> where T : class
     {
         [Range(1, int.MaxValue)]
         public int PageNumber { get; set; } = 1;

@@ -29,12 +29,6 @@ namespace cyrelor.Infrastructure.Data.Context
                 new Role { Id = AgentRoleId, Name = "Agent" });
 
             modelBuilder.Entity<RoleAppModule>().HasKey(x => new { x.RoleId, x.AppModuleId });
-
-            modelBuilder.Entity<AppModule>()
-                .HasOne(x => x.Parent)
-                .WithMany()
-                .HasForeignKey(x => x.ParentId)
-                .OnDelete(DeleteBehavior.Restrict);
         }
     }
 }
