@@ -119,8 +119,7 @@ namespace cyrelor.Application.Services
                 {
                     RoleId = role.Id,
                     RoleName = role.Name,
-                    Rules = rules.Where(x => x.RoleId == role.Id).OrderBy(x => x.Name).Select(ToResponse).ToList(),
-                    TotalPerDayCapacity = rules.Where(x => x.RoleId == role.Id).Sum(x => x.PerDayCapacity)
+                    Rules = rules.Where(x => x.RoleId == role.Id).OrderBy(x => x.Name).Select(ToResponse).ToList()
                 });
 
             return ApiResult<PagedResponse<RoleWorkLoadResponse>>.Success(await query.ToPagedResponseAsync(request));

@@ -21,6 +21,6 @@ namespace cyrelor.Application.Responses.WorkLoadManagement
         public Guid RoleId { get; set; }
         public string RoleName { get; set; } = string.Empty;
         public List<WorkLoadResponse> Rules { get; set; } = new();
-        public int TotalPerDayCapacity { get; set; }
+        public int TotalPerDayCapacity => Rules.Sum(x => x.PerDayCapacity);
     }
 }
