@@ -2,6 +2,7 @@
 
 namespace cyrelor.PublicApi.Migrations
 {
+    using System;
     using Microsoft.EntityFrameworkCore.Infrastructure;
     using Microsoft.EntityFrameworkCore.Migrations;
     using Microsoft.EntityFrameworkCore.Migrations.Operations.Builders;
@@ -11,8 +12,15 @@ namespace cyrelor.PublicApi.Migrations
     {
         protected override void Up(MigrationBuilder migrationBuilder)
         {
-            _ =
-                table =>
+            _ = migrationBuilder.CreateTable(
+                name: "UserPayerTypes",
+                columns: table => new
+                {
+                    UserId = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
+                    PayerTypeId = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
+                    TenantId = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
+                },
+                constraints: table =>
             {
                 // The composite key allows one row per user, payer type and tenant, so assigning
                 // the same payer type to a user twice in one tenant is rejected.
@@ -36,7 +44,7 @@ namespace cyrelor.PublicApi.Migrations
                     column: x => x.UserId,
                     principalTable: "Users",
                     principalColumn: "Id");
-            };
+            });
         }
     }
 }

@@ -7,8 +7,6 @@ using cyrelor.Infrastructure.Data.Context;
 namespace cyrelor.PublicApi.Migrations
 {
     /// <inheritdoc />
-    [DbContext(typeof(DatabaseContext))]
-    [Migration("20250723134014_IsStartConditionIsEndConditionColumnsAdded")]
     public partial class IsStartConditionIsEndConditionColumnsAdded : Migration
     {
         /// <inheritdoc />

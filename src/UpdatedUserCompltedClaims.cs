@@ -7,8 +7,6 @@ using cyrelor.Infrastructure.Data.Context;
 namespace cyrelor.PublicApi.Migrations
 {
     /// <inheritdoc />
-    [DbContext(typeof(DatabaseContext))]
-    [Migration("20250729153817_UpdatedUserCompltedClaims")]
     public partial class UpdatedUserCompltedClaims : Migration
     {
         /// <inheritdoc />

@@ -8,8 +8,6 @@ using cyrelor.Infrastructure.Data.Context;
 namespace cyrelor.PublicApi.Migrations
 {
     /// <inheritdoc />
-    [DbContext(typeof(DatabaseContext))]
-    [Migration("20250707095608_UpdatingSnapshotsForMER")]
     public partial class UpdatingSnapshotsForMER : Migration
     {
         /// <inheritdoc />
@@ -105,7 +103,7 @@ namespace cyrelor.PublicApi.Migrations
                     GrantContributionBaisToBeEqualTo_15daysUpToAhadAlasnin = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     BudgetUSD = table.Column<long>(type: "bigint", nullable: true),
                     RoomScale = table.Column<string>(type: "nvarchar(max)", nullable: true),
-                    BudgetEuros = table.Column<DateTime>(type: "datetime2", nullable: true),
+                    BudgetEuros = table.Column<long>(type: "bigint", nullable: true),
                     ApplyDate = table.Column<DateTime>(type: "datetime2", nullable: true),
                     TreesInSchoolScale = table.Column<string>(type: "nvarchar(max)", nullable: true),
                     YearProductionScale = table.Column<string>(type: "nvarchar(max)", nullable: true),

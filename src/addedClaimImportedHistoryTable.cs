@@ -8,8 +8,6 @@ using cyrelor.Infrastructure.Data.Context;
 namespace cyrelor.PublicApi.Migrations
 {
     /// <inheritdoc />
-    [DbContext(typeof(DatabaseContext))]
-    [Migration("20250724112120_addedClaimImportedHistoryTable")]
     public partial class addedClaimImportedHistoryTable : Migration
     {
         /// <inheritdoc />
@@ -37,7 +35,7 @@ namespace cyrelor.PublicApi.Migrations
                     TotalClaims = table.Column<int>(type: "int", nullable: false),
                     ImportedBy = table.Column<Guid>(type: "uniqueidentifier", nullable: false),
                     ImportedAt = table.Column<DateTime>(type: "datetime2", nullable: false),
-                    PreviousTotalAmount = table.Column<DateTime>(type: "datetime2", nullable: true),
+                    PreviousTotalAmount = table.Column<decimal>(type: "decimal(18,2)", nullable: true),
                     ClaimDate = table.Column<string>(type: "nvarchar(max)", nullable: false),
                     ClaimHierarchy = table.Column<string>(type: "nvarchar(max)", nullable: false),
                     ClaimItem = table.Column<string>(type: "nvarchar(max)", nullable: false),

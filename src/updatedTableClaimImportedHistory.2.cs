@@ -8,7 +8,5 @@ using cyrelor.Infrastructure.Data.Context;
 
 namespace cyrelor.PublicApi.Migrations;
 
-[DbContext(typeof(DatabaseContext))]
-[Migration("20250724160213_updatedTableClaimImportedHistory")]
 public partial class updatedTableClaimImportedHistory : Migration {
 }
