@@ -5,6 +5,8 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Migrations;
 using cyrelor.Infrastructure.Data.Context;
 
+#pragma warning disable CA1814 // Prefer jagged arrays over multidimensional
+
 namespace cyrelor.PublicApi.Migrations
 {
     [DbContext(typeof(DatabaseContext))]
