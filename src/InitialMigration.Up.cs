@@ -12,7 +12,7 @@ namespace cyrelor.PublicApi.Migrations
     {
         protected override void Up(MigrationBuilder migrationBuilder)
         {
-            _ = migrationBuilder.CreateTable(
+            migrationBuilder.CreateTable(
                 name: "UserPayerTypes",
                 columns: table => new
                 {
@@ -24,7 +24,7 @@ namespace cyrelor.PublicApi.Migrations
             {
                 // The composite key allows one row per user, payer type and tenant, so assigning
                 // the same payer type to a user twice in one tenant is rejected.
-                _ = table.PrimaryKey("PK_UserPayerTypes", x => new
+                table.PrimaryKey("PK_UserPayerTypes", x => new
                 {
                     x.UserId,
                     x.PayerTypeId,
@@ -32,14 +32,14 @@ namespace cyrelor.PublicApi.Migrations
                 });
                 // Payer types are stored as ClaimConfigurationRuleFieldValues rows, so PayerTypeId
                 // must match an existing Id there.
-                _ = table.ForeignKey(
+                table.ForeignKey(
                     name: "FK_UserPayerTypes_ClaimConfigurationRuleFieldValues_PayerTypeId",
                     column: x => x.PayerTypeId,
                     principalTable: "ClaimConfigurationRuleFieldValues",
                     principalColumn: "Id");
                 // No delete action is given, so the default blocks deleting a user who still has
                 // payer-type links.
-                _ = table.ForeignKey(
+                table.ForeignKey(
                     name: "FK_UserPayerTypes_Users_UserId",
                     column: x => x.UserId,
                     principalTable: "Users",
