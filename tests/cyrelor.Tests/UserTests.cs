@@ -43,7 +43,7 @@ namespace cyrelor.Tests
 
             Assert.Equal((request.Email, "Agent", true, false), (user.Email, user.RoleName, user.IsActive, user.IsEmailVerified));
             var mail = Assert.Single(MailsTo(request.Email));
-            Assert.Contains($"http://localhost:3000/verify-email?token=", mail);
+            Assert.Contains("http://localhost:3000/verify-email?token=", mail);
             Assert.Contains($"email={Uri.EscapeDataString(request.Email)}", mail);
         }
 
